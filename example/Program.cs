@@ -34,7 +34,7 @@ public static class Program
     public static void Play(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        int frames = 1;
+        int frames;
         if (words.Length > 0 && int.TryParse(words[0], out frames))
         {
             words = words.Skip(1).ToArray();
@@ -79,7 +79,7 @@ public static class Program
         }
     }
 
-    public static GameObject[] SceneObjects()
+    private static GameObject[] SceneObjects()
     {
         return Resources.FindObjectsOfTypeAll<GameObject>()
             .Where(obj => obj.activeSelf && obj.scene.name == SceneManager.GetActiveScene().name).ToArray();
@@ -229,7 +229,7 @@ public static class Program
         AddBox(door, 0.3f, 1.2f, false);
         door.AddComponent<Door>().theDoor = door;
 
-        // a baddy walks the top floor between a blocker and the door
+        // a baddy walks the top floor between Block_1 and the door, on to Block_2 once the door is open
         MakeBlocker("Block_1", -5.5f);
         MakeBlocker("Block_2", 0.6f);
         GameObject baddy = MakeSprite("Baddy", "Baddy_1", -2, 3.6f, 0.6f, 0.8f);

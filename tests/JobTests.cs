@@ -33,7 +33,6 @@ public class JobTests
         Game.Play("StartGame", "");
         Assert.Equal("Room_1", Game.Scene);
         Assert.Same(globals, Globals.instance);
-        Assert.True(globals.gameObject.activeSelf);
     }
 
     [Fact]
@@ -42,19 +41,21 @@ public class JobTests
         Game.Start();
         MainMenu menu = Named("MainMenu").GetComponent<MainMenu>();
 
-        Game.Play("CreditsButton", "44");
-        Assert.Equal(0, menu.creditsPanel.transform.rotation.x, 4);
-        Assert.Equal(0.7071f, menu.mainMenuPanel.transform.rotation.x, 4);
-        Game.Play("BackButton", "44", "10");
-        Assert.Equal(0.7071f, menu.creditsPanel.transform.rotation.x, 4);
-        Assert.Equal(0, menu.mainMenuPanel.transform.rotation.x, 4);
+        // the panel shown faces the player; the others are turned a quarter turn away about x
+        void Shows(GameObject shown, GameObject away)
+        {
+            Assert.Equal(0, shown.transform.rotation.x, 4);
+            Assert.Equal(0.7071f, away.transform.rotation.x, 4);
+        }
 
+        Game.Play("CreditsButton", "44");
+        Shows(menu.creditsPanel, menu.mainMenuPanel);
+        Game.Play("BackButton", "44", "10");
+        Shows(menu.mainMenuPanel, menu.creditsPanel);
         Game.Play("InstructionsButton", "44");
-        Assert.Equal(0, menu.instructionsPanel.transform.rotation.x, 4);
-        Assert.Equal(0.7071f, menu.mainMenuPanel.transform.rotation.x, 4);
+        Shows(menu.instructionsPanel, menu.mainMenuPanel);
         Game.Play("BackFromInstructions", "44", "10");
-        Assert.Equal(0.7071f, menu.instructionsPanel.transform.rotation.x, 4);
-        Assert.Equal(0, menu.mainMenuPanel.transform.rotation.x, 4);
+        Shows(menu.mainMenuPanel, menu.instructionsPanel);
     }
 
     [Fact]

@@ -42,17 +42,6 @@ namespace UnityEngine
             SceneManager.LoadRequestedScene();
 
             // as a scene loads, its objects wake once they and their fields are all in place
-            AwakeNewObjects();
-
-            TimeSpan left = frameStart.AddSeconds(Time.deltaTime) - DateTime.Now;
-            if (left > TimeSpan.Zero)
-            {
-                Thread.Sleep(left);
-            }
-        }
-
-        private static void AwakeNewObjects()
-        {
             foreach (GameObject obj in objects.ToArray())
             {
                 if (!obj.awake && obj.activeSelf)
@@ -60,6 +49,12 @@ namespace UnityEngine
                     obj.awake = true;
                     Send(obj, "Awake");
                 }
+            }
+
+            TimeSpan left = frameStart.AddSeconds(Time.deltaTime) - DateTime.Now;
+            if (left > TimeSpan.Zero)
+            {
+                Thread.Sleep(left);
             }
         }
 
