@@ -154,12 +154,18 @@ public class JobTests
         Assert.Equal(3.7f, Game.PlayerAt.y, 2);
     }
 
+    // from the start left to the top of the ladder
+    private static void WalkOntoTheLadder()
+    {
+        Game.PlayUntil(() => Game.PlayerAt.x < 1.7f, "LeftArrow");
+    }
+
     [Fact]
     public void On_a_ladder_Up_climbs_Down_descends_and_otherwise_the_player_holds()
     {
         Game.Start();
         Game.Play("StartGame");
-        Game.PlayUntil(() => Game.PlayerAt.x < 1.7f, "LeftArrow");
+        WalkOntoTheLadder();
         Game.Play("10");
         float held = Game.PlayerAt.y;
         Game.Play("20");
@@ -322,7 +328,7 @@ public class JobTests
     // from the top floor down the ladder to the floor below
     private static void ClimbDown(int framesOnTheLadder = 0)
     {
-        Game.PlayUntil(() => Game.PlayerAt.x < 1.7f, "LeftArrow");
+        WalkOntoTheLadder();
         Game.Play(framesOnTheLadder + "");
         Game.PlayUntil(() => Game.PlayerAt.y < 1.75f, "DownArrow");
     }
@@ -394,7 +400,7 @@ public class JobTests
         Assert.Equal("KeyCollect", Game.Sound.clip.name);
         Assert.Equal(Color.cyan, Game.ImageColour("CurrentKeyImage"));
 
-        Game.PlayUntil(() => Game.PlayerAt.x < 1.7f, "LeftArrow");
+        WalkOntoTheLadder();
         Game.PlayUntil(() => Globals.instance.currentKey == 2, "DownArrow");
         Assert.True(key1.activeSelf);
         Assert.Equal(new Vector3(4.2f, 3.7f, 0), key1.transform.position);
@@ -428,7 +434,7 @@ public class JobTests
     {
         Game.Start();
         Game.Play("StartGame");
-        Game.PlayUntil(() => Game.PlayerAt.x < 1.7f, "LeftArrow");
+        WalkOntoTheLadder();
         Game.PlayUntil(() => Globals.instance.currentKey == 2, "DownArrow");
         Game.PlayUntil(() => Game.PlayerAt.y > 3.65f, "UpArrow");
         Game.PlayUntil(() => Game.Sound.clip.name == "Access_denied", "LeftArrow");
