@@ -116,20 +116,25 @@ namespace UnityEngine
             }
         }
 
+        // how far two colliders' boxes reach into each other along x and y; negative where they are apart
+        private static (float x, float y) Overlap(Collider2D a, Collider2D b)
+        {
+            Vector3 p = a.transform.position;
+            Vector3 q = b.transform.position;
+            return ((a.size.x + b.size.x) / 2 - Math.Abs(p.x - q.x), (a.size.y + b.size.y) / 2 - Math.Abs(p.y - q.y));
+        }
+
         private static void PushOut(Rigidbody2D body, Collider2D mine, Collider2D other)
         {
-            Vector3 position = mine.transform.position;
-            Vector3 otherPosition = other.transform.position;
-            float dx = position.x - otherPosition.x;
-            float dy = position.y - otherPosition.y;
-            float overlapX = (mine.size.x + other.size.x) / 2 - Math.Abs(dx);
-            float overlapY = (mine.size.y + other.size.y) / 2 - Math.Abs(dy);
-
+            (float overlapX, float overlapY) = Overlap(mine, other);
             if (overlapX <= 0 || overlapY <= 0)
             {
                 return;
             }
 
+            Vector3 position = mine.transform.position;
+            float dx = position.x - other.transform.position.x;
+            float dy = position.y - other.transform.position.y;
             if (overlapX < overlapY)
             {
                 position.x += dx < 0 ? -overlapX : overlapX;
@@ -148,12 +153,11 @@ namespace UnityEngine
             mine.transform.position = position;
         }
 
+        // boxes that meet edge to edge touch, as a body standing on a floor does
         private static bool Touch(Collider2D a, Collider2D b)
         {
-            Vector3 p = a.transform.position;
-            Vector3 q = b.transform.position;
-            return Math.Abs(p.x - q.x) <= (a.size.x + b.size.x) / 2 + 0.001f
-                && Math.Abs(p.y - q.y) <= (a.size.y + b.size.y) / 2 + 0.001f;
+            (float overlapX, float overlapY) = Overlap(a, b);
+            return overlapX >= -0.001f && overlapY >= -0.001f;
         }
 
         // a trigger and a collider that touch, one of them on a body, message both objects' scripts
