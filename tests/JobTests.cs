@@ -30,6 +30,30 @@ public class JobTests
         Assert.Equal(new[] { "Access_denied", "DoorOpen", "Robot_death", "UseBigDoor", "KeyCollect", "Music", "Tick", "Xplosion" },
             new[] { Globals.sfxDenied, Globals.sfxDoor, Globals.sfxDead, Globals.sfxBigDoor, Globals.sfxKey, Globals.sfxMenuMusic, Globals.sfxTick, Globals.sfxExplosion }.Select(clip => clip.name));
 
+        // a room opened first, as the editor may, finds no Globals: its big door and player send the game to the Menu
+        System.Action<string> buildScene = Engine.buildScene;
+        Engine.buildScene = scene =>
+        {
+            if (scene == "Menu")
+            {
+                buildScene(scene);
+                return;
+            }
+
+            new GameObject("BigDoor").AddComponent<BigDoor>();
+            GameObject player = new GameObject("Player");
+            player.AddComponent<Rigidbody2D>();
+            player.AddComponent<PlayerScript>();
+        };
+        Object.Destroy(globals.gameObject);
+        Globals.instance = null;
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Room_5");
+        Game.Play("", "", "");
+        Assert.Equal("Menu", Game.Scene);
+        Assert.NotNull(Globals.instance);
+        Engine.buildScene = buildScene;
+        globals = Globals.instance;
+
         Game.Play("StartGame", "");
         Assert.Equal("Room_1", Game.Scene);
         Assert.Same(globals, Globals.instance);

@@ -12,6 +12,7 @@ public class BigDoor : MonoBehaviour
         {
             SceneManager.LoadScene("Menu");
             SceneManager.SetActiveScene(SceneManager.GetSceneByName("Menu"));
+            return;
         }
 
         Globals.instance.currentScene = SceneManager.GetActiveScene().name;
@@ -24,6 +25,7 @@ public class BigDoor : MonoBehaviour
         {
             SceneManager.LoadScene("Menu");
             SceneManager.SetActiveScene(SceneManager.GetSceneByName("Menu"));
+            return;
         }
 
         Globals.instance.currentScene = SceneManager.GetActiveScene().name;

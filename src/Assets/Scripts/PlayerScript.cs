@@ -23,14 +23,15 @@ public class PlayerScript : MonoBehaviour
 
         maxFallCount = 0;
         baddySpan = new TimeSpan(0, 0, 0, 0, 250);
+        rb = GetComponent<Rigidbody2D>();
         //unity does not always know who GLOBALS is:
         if (Globals.instance == null)
         {
             SceneManager.LoadScene("Menu");
 
             SceneManager.SetActiveScene(SceneManager.GetSceneByName("Menu"));
+            return;
         }
-        rb = GetComponent<Rigidbody2D>();
         transform.position = new Vector3(Globals.instance.playerX, Globals.instance.playerY, 0);
 
         Globals.SetTextOfGameObjectByNameAndCurrentScene("LiveText", Globals.instance.lives.ToString());
@@ -48,6 +49,11 @@ public class PlayerScript : MonoBehaviour
     }
     private void Awake()
     {
+        if (Globals.instance == null)
+        {
+            return;
+        }
+
         Globals.instance.currentScene = SceneManager.GetActiveScene().name;
 
 
