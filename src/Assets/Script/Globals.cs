@@ -84,7 +84,7 @@ public class Globals : MonoBehaviour
         booty = new Booty[21, 11];
     }
 
-    private void DontDestroyOnLoad2(GameObject myObj)
+    private void DontDestroyRootOnLoad(GameObject myObj)
     {
         Transform root = myObj.transform;
         while (root.parent != null)
@@ -106,7 +106,7 @@ public class Globals : MonoBehaviour
             Destroy(gameObject);
         }
 
-        DontDestroyOnLoad2(gameObject);
+        DontDestroyRootOnLoad(gameObject);
 
         if (sfxSource == null)
         {
@@ -306,11 +306,11 @@ public class Globals : MonoBehaviour
     public static void SetBootyScore()
     {
         instance.bootyCount = 0;
-        for (int booty = 0; booty < 21; booty++)
+        for (int room = 0; room < 21; room++)
         {
-            for (int room = 0; room < 11; room++)
+            for (int booty = 0; booty < 11; booty++)
             {
-                if (instance.booty[booty, room].collected)
+                if (instance.booty[room, booty].collected)
                 {
                     instance.bootyCount = instance.bootyCount + 1;
                 }
