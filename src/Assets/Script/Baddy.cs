@@ -85,8 +85,7 @@ public class Baddy : MonoBehaviour
 
         if (uiText != null)
         {
-            var time = myTime;
-            if (time.HasValue && myTime != null)
+            if (myTime != null)
             {
                 if (DateTime.Now >= myTime)
                 {

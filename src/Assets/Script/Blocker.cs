@@ -22,8 +22,7 @@ public class Blocker : MonoBehaviour
     {
         if (uiText != null)
         {
-            var time = myTime;
-            if (time.HasValue && myTime != null)
+            if (myTime != null)
             {
                 if (DateTime.Now >= myTime)
                 {

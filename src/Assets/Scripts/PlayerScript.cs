@@ -223,11 +223,8 @@ public class PlayerScript : MonoBehaviour
         UpdateBatteryPercentage();
 
         {
-            float time = Time.time;
-            int timeInt = Mathf.RoundToInt(time);
-            UnityEngine.Random.InitState(timeInt);
-            float floatRoll = UnityEngine.Random.Range(1f, 3f);
-            int intRoll = Mathf.RoundToInt(floatRoll);
+            UnityEngine.Random.InitState(Mathf.RoundToInt(Time.time));
+            int intRoll = Mathf.RoundToInt(UnityEngine.Random.Range(1f, 3f));
 
             if (intRoll == 2)
             {
