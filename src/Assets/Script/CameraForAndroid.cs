@@ -10,7 +10,7 @@ public class CameraForAndroid : MonoBehaviour
     void Start()
     {
         float defaultAspect = 16.0f / 9.0f;
-        defaultAspect = (float)1920 / (float)1000;
+        defaultAspect = 1920f / 1000f;
 
         float currentAspect = (float)Screen.width / (float)Screen.height;
         float scaleHeight = currentAspect / defaultAspect;
