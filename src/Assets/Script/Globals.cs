@@ -187,7 +187,7 @@ public class Globals : MonoBehaviour
 
     public static void PlaySound(SFX sfxToPlay)
     {
-        AudioClip clipToPlay = new AudioClip();
+        AudioClip clipToPlay = null;
 
         switch (sfxToPlay)
         {
