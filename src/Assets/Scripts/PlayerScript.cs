@@ -345,11 +345,11 @@ public class PlayerScript : MonoBehaviour
     {
         float realBooty = Globals.instance.bootyCount;
         float maxBooty = 125;
-        float trip = realBooty / maxBooty;
+        float fraction = realBooty / maxBooty;
 
         Globals.SetTextOfGameObjectByNameAndCurrentScene("BatteryText", "Batteries: "
             + Mathf.RoundToInt(realBooty).ToString() + "/" + Mathf.RoundToInt(maxBooty));
-        Globals.SetImageScaleOfGameObjectByNameAndCurrentScene("BatteryPercImage", new Vector3(trip, 1, 1));
+        Globals.SetImageScaleOfGameObjectByNameAndCurrentScene("BatteryPercImage", new Vector3(fraction, 1, 1));
 
 
     }
